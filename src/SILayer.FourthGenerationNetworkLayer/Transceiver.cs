@@ -1,0 +1,9 @@
+using Nova.SILayer.FourthGenerationNetworkLayer.Protocol;
+
+namespace Nova.SILayer.FourthGenerationNetworkLayer
+{
+    public class Transceiver
+    {
+
+    }
+}
