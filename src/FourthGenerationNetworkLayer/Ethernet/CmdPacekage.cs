@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 {
@@ -21,6 +22,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
         public ushort Sequence
         {
             get { return _sequence; }
+            set { _sequence = value; }
         }
         public byte Action
         {
@@ -34,6 +36,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 
         public CmdPackage()
         {
+            _tlvs = new TLV[0];
         }
 
         public CmdPackage(TLV[] tlvs,
@@ -49,28 +52,69 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
         ushort sequence = 0,
         byte action = 0)
         {
-            
+            _tlvs = tlvs;
+            _deviceType = deviceType;
+            _deviceIndex = deviceIndex;
+            _reserved2 = reserved2;
+            _currentDevice = currentDevice;
+            _portType = portType;
+            _portIndex = portIndex;
+            _moduleType = moduleType;
+            _ledModuleIndex = ledModuleIndex;
+            _frameType = frameType;
+            _sequence = sequence;
+            _action = action;
         }
 
         public void AddTLV(TLV tlv)
         {
-            
+            Array.Resize(ref _tlvs, _tlvs.Length + 1);
+            _tlvs[_tlvs.Length - 1] = tlv;
         }
 
         public int FromBytes(byte[] arr)
         {
-            return 0;
+            _deviceType = arr[0];
+            _deviceIndex = BitConverter.ToUInt16(arr, 1);
+            _reserved2 = arr[3];
+            _currentDevice = arr[4];
+            _portType = arr[5];
+            _portIndex = arr[6];
+            _moduleType = arr[7];
+            _ledModuleIndex = arr[8];
+            _frameType = arr[9];
+            _sequence = BitConverter.ToUInt16(arr, 10);
+            _action = arr[12];
+            _tlvs = new TLV[0];
+            int pos = 13;
+            while (pos < arr.Length)
+            {
+                TLV tlv = new TLV();
+                pos += tlv.FromBytes(arr[pos..]);
+                AddTLV(tlv);
+            }
+            return pos;
         }
 
         public byte[] ToBytes()
         {
-            return null;
+            List<byte> arr = new List<byte> { _deviceType };
+            arr.AddRange(BitConverter.GetBytes(_deviceIndex));
+            arr.AddRange(new byte[] { _reserved2, _currentDevice, _portType, _portIndex, _moduleType, _ledModuleIndex, _frameType });
+            arr.AddRange(BitConverter.GetBytes(_sequence));
+            arr.Add(_action);
+            foreach (TLV tlv in _tlvs)
+            {
+                arr.AddRange(tlv.ToBytes());
+            }
+            return arr.ToArray();
         }
 
 
-        public String ToString()
+        public override String ToString()
         {
-            return null;
+            return String.Format("CmdPackage DeviceType={0} DeviceIndex={1} Reserved2={2} CurrentDevice={3} PortType={4} PortIndex={5} ModuleType={6} LedModuleIndex={7} FrameType={8} Sequence={9} Action={10} Tlvs=[{11}]",
+                _deviceType, _deviceIndex, _reserved2, _currentDevice, _portType, _portIndex, _moduleType, _ledModuleIndex, _frameType, _sequence, _action, String.Join(", ", (object[])_tlvs));
         }
     }
 }

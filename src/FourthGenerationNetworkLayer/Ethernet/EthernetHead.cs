@@ -12,25 +12,59 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
         private byte[] _data; // 描述数据区域的长度取值范围：46-1500
         #endregion
 
+        public string Dst
+        {
+            get { return Address(_dst); }
+        }
+        public string Src
+        {
+            get { return Address(_src); }
+        }
+        public byte[] Data
+        {
+            get { return _data; }
+        }
+
         public EthernetHead()
         {
         }
 
+        public EthernetHead(string dst, string src, byte[] data)
+        {
+            _dst = Convert.FromHexString(dst.Replace(":", ""));
+            _src = Convert.FromHexString(src.Replace(":", ""));
+            _type = EtherProtocolConstants.EthernetPacketType;
+            _data = data;
+        }
+
         public int FromBytes(byte[] arr)
         {
-            
+            _dst = arr[0..6];
+            _src = arr[6..12];
+            _type = (UInt16)((arr[12] << 8) | arr[13]);
+            _data = arr[14..];
             return 14;
         }
 
         public byte[] ToBytes()
         {
-            byte[] pendingSendData = new byte[0];
+            byte[] pendingSendData = new byte[14 + Math.Max(_data.Length, 46)];
+            _dst.CopyTo(pendingSendData, 0);
+            _src.CopyTo(pendingSendData, 6);
+            pendingSendData[12] = (byte)(_type >> 8);
+            pendingSendData[13] = (byte)(_type & 0xff);
+            _data.CopyTo(pendingSendData, 14);
             return pendingSendData;
         }
 
         public override string ToString()
         {
-            return null;
+            return String.Format("EthernetHead Dst={0} Src={1} Type=0x{2:X4} DataLength={3}", Dst, Src, _type, _data.Length);
+        }
+
+        private static string Address(byte[] mac)
+        {
+            return BitConverter.ToString(mac).Replace('-', ':');
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
         private byte[] _value;
         public UInt32 Tag { get { return _tag; } }
         public UInt16 Length { get { return _length; } }
-        public byte[] Value { get { return null; } }
+        public byte[] Value { get { return _value; } }
    
 
         public TLV(uint tag = 0, byte[] value = null)
@@ -30,17 +30,25 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 
         public override string ToString()
         {
-            return null;
+            int count = Math.Min(_value.Length, EtherProtocolConstants.MaxValueDisplayLength);
+            return String.Format("TLV Tag=0x{0:X8} Length={1} Value={2}", _tag, _length, Convert.ToHexString(_value, 0, count));
         }
 
         public byte[] ToBytes()
         {
-            return null;
+            byte[] arr = new byte[6 + _length];
+            BitConverter.GetBytes(_tag).CopyTo(arr, 0);
+            BitConverter.GetBytes(_length).CopyTo(arr, 4);
+            _value.CopyTo(arr, 6);
+            return arr;
         }
 
         public int FromBytes(byte[] arr)
         {
-            return 6;
+            _tag = BitConverter.ToUInt32(arr, 0);
+            _length = BitConverter.ToUInt16(arr, 4);
+            _value = arr[6..(6 + _length)];
+            return 6 + _length;
         }
     }
 }
