@@ -12,21 +12,14 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Tests
             CmdPackage cmd = new CmdPackage(new TLV[] { new TLV(0x01020304, new byte[] { 0xAA, 0xBB }) },
                 1, 0x0302, 4, 5, 6, 7, 8, 9, 10, 0x0C0B, 1);
             cmd.AddTLV(new TLV(5));
-            byte[] cmdBytes = cmd.ToBytes();
-            byte[] data = new byte[6 + cmdBytes.Length];
-            new DtpHead((ushort)(cmdBytes.Length + 2), group: 2).ToBytes().CopyTo(data, 0);
-            cmdBytes.CopyTo(data, 6);
-            byte[] frame = new EthernetHead(EtherProtocolConstants.BroadcastAddress, EtherProtocolConstants.DefaultAddress, data).ToBytes();
+            byte[] frame = Transceiver.ToFrame(EtherProtocolConstants.BroadcastAddress, EtherProtocolConstants.DefaultAddress, cmd, 1, 2);
 
             Assert.Equal("FFFFFFFFFFFF" + "AABBCCDDEEFF" + "9F81" + "000100021DE0" + "0102030405060708090A0B0C01"
                 + "040302010200AABB" + "050000000000" + new string('0', 26), Convert.ToHexString(frame));
 
-            EthernetHead head = new EthernetHead();
-            head.FromBytes(frame);
-            DtpHead dtp = new DtpHead();
-            dtp.FromBytes(head.Data);
-            CmdPackage read = new CmdPackage();
-            Assert.Equal(27, read.FromBytes(head.Data[6..(6 + dtp.Length)]));
+            EthernetHead head;
+            CmdPackage read = Transceiver.FromFrame(frame, out head);
+            Assert.Equal(EtherProtocolConstants.BroadcastAddress, head.Dst);
             Assert.Equal(0x0C0B, read.Sequence);
             Assert.Equal(1, read.Action);
             Assert.Equal(new uint[] { 0x01020304, 5 }, Array.ConvertAll(read.Tlvs, t => t.Tag));

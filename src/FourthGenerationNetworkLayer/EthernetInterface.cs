@@ -11,5 +11,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
        public const int MaxValueDisplayLength = 0xffff;
        public const ushort EthernetPacketType = 0x9F81;//40857
        public const ushort MaxPackageSequence = 32767;//最大值32767
+       public const byte ActionRead = 0x00;
+       public const byte ActionWrite = 0x01;
     }
 }
