@@ -1,5 +1,4 @@
-// Stand-in for the Nova LED display controller, which can't be had here: it answers the
-// fourth-generation protocol on a network interface and keeps what is written in memory.
+// Stand-in for the LED display controller, which can't be had here: answers the protocol on an interface, keeping writes in memory.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,40 +23,29 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Stubs
         public void Start(string deviceName)
         {
             _device = CaptureDeviceList.Instance[deviceName];
-            _mac = BitConverter.ToString(_device.MacAddress.GetAddressBytes()).Replace('-', ':');
+            _mac = _device.MacAddress.ToString();
             _device.OnPacketArrival += OnPacketArrival;
             _device.Open(DeviceModes.Promiscuous | DeviceModes.MaxResponsiveness);
-            _device.Filter = "ether proto 0x9f81";
+            _device.Filter = "ether proto 0x9f81 and (ether dst " + _mac + " or ether broadcast)";
             _device.StartCapture();
         }
 
         private void OnPacketArrival(object sender, PacketCapture e)
         {
-            EthernetHead head;
-            CmdPackage request = Transceiver.FromFrame(e.GetPacket().Data, out head);
-            if (head.Dst != _mac && head.Dst != EtherProtocolConstants.BroadcastAddress)
-            {
-                return;
-            }
+            CmdPackage request = Transceiver.FromFrame(e.GetPacket().Data, out EthernetHead head);
             Console.WriteLine(request);
             TLV tlv = request.Tlvs[0];
             int offset = Math.Max(BitConverter.ToInt32(tlv.Value, 0), 0);
             byte[] stored = _memory.GetValueOrDefault(tlv.Tag, new byte[0]);
-            byte[] value = new byte[0];
-            if (request.Action == EtherProtocolConstants.ActionWrite)
+            bool write = request.Action == EtherProtocolConstants.ActionWrite;
+            if (write)
             {
                 byte[] data = tlv.Value[4..];
-                if (stored.Length < offset + data.Length)
-                {
-                    Array.Resize(ref stored, offset + data.Length);
-                }
+                Array.Resize(ref stored, Math.Max(stored.Length, offset + data.Length));
                 data.CopyTo(stored, offset);
                 _memory[tlv.Tag] = stored;
             }
-            else
-            {
-                value = stored.Skip(offset).Take(BitConverter.ToUInt16(tlv.Value, 4)).ToArray();
-            }
+            byte[] value = write ? new byte[0] : stored.Skip(offset).Take(BitConverter.ToUInt16(tlv.Value, 4)).ToArray();
             CmdPackage reply = new CmdPackage(new TLV[] { new TLV(tlv.Tag, value) }, sequence: request.Sequence, action: request.Action);
             _device.SendPacket(Transceiver.ToFrame(head.Src, _mac, reply));
         }

@@ -6,7 +6,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer
 
         public FourthGenerationNetworkLayerService GetService()
         {
-            return null;
+            return FourthGenerationNetworkLayerServiceDefaultImpl.Instance;
         }
 
 

@@ -1,5 +1,5 @@
-using System;
 using System.Diagnostics;
+using System.Linq;
 using Nova.SILayer.FourthGenerationNetworkLayer.Protocol;
 using SharpPcap;
 
@@ -15,10 +15,10 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer
         {
             _device = CaptureDeviceList.Instance[deviceName];
             _device.Open(DeviceModes.Promiscuous | DeviceModes.MaxResponsiveness, EtherProtocolConstants.DefaultTxTimeout);
-            _device.Filter = "ether proto 0x9f81";
+            _device.Filter = "ether proto 0x9f81 and ether dst " + EtherProtocolConstants.DefaultAddress;
         }
 
-        public CmdPackage Send(CmdPackage cmd, string dstMac = "", byte group = 0, byte tunnel = 1, int timeout = EtherProtocolConstants.DefaultRxTimeout)
+        public CmdPackage Send(CmdPackage cmd, string dstMac, byte group, byte tunnel, int timeout)
         {
             _sequence = (ushort)(_sequence % EtherProtocolConstants.MaxPackageSequence + 1);
             cmd.Sequence = _sequence;
@@ -26,16 +26,13 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer
             Stopwatch watch = Stopwatch.StartNew();
             while (watch.ElapsedMilliseconds < timeout)
             {
-                PacketCapture capture;
-                if (_device.GetNextPacket(out capture) != GetPacketStatus.PacketRead)
+                if (_device.GetNextPacket(out PacketCapture capture) == GetPacketStatus.PacketRead)
                 {
-                    continue;
-                }
-                EthernetHead head;
-                CmdPackage reply = FromFrame(capture.GetPacket().Data, out head);
-                if (String.Equals(head.Dst, EtherProtocolConstants.DefaultAddress, StringComparison.OrdinalIgnoreCase) && reply.Sequence == _sequence)
-                {
-                    return reply;
+                    CmdPackage reply = FromFrame(capture.GetPacket().Data, out _);
+                    if (reply.Sequence == _sequence)
+                    {
+                        return reply;
+                    }
                 }
             }
             return null;
@@ -44,10 +41,8 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer
         public static byte[] ToFrame(string dst, string src, CmdPackage cmd, byte tunnel = 1, byte group = 0)
         {
             byte[] cmdBytes = cmd.ToBytes();
-            byte[] data = new byte[6 + cmdBytes.Length];
-            new DtpHead((ushort)(cmdBytes.Length + 2), tunnel, group: group).ToBytes().CopyTo(data, 0);
-            cmdBytes.CopyTo(data, 6);
-            return new EthernetHead(dst, src, data).ToBytes();
+            byte[] dtp = new DtpHead((ushort)(cmdBytes.Length + 2), tunnel, group: group).ToBytes();
+            return new EthernetHead(dst, src, dtp.Concat(cmdBytes).ToArray()).ToBytes();
         }
 
         public static CmdPackage FromFrame(byte[] frame, out EthernetHead head)

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 
 namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 {
@@ -36,7 +36,6 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 
         public CmdPackage()
         {
-            _tlvs = new TLV[0];
         }
 
         public CmdPackage(TLV[] tlvs,
@@ -98,23 +97,16 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 
         public byte[] ToBytes()
         {
-            List<byte> arr = new List<byte> { _deviceType };
-            arr.AddRange(BitConverter.GetBytes(_deviceIndex));
-            arr.AddRange(new byte[] { _reserved2, _currentDevice, _portType, _portIndex, _moduleType, _ledModuleIndex, _frameType });
-            arr.AddRange(BitConverter.GetBytes(_sequence));
-            arr.Add(_action);
-            foreach (TLV tlv in _tlvs)
-            {
-                arr.AddRange(tlv.ToBytes());
-            }
-            return arr.ToArray();
+            byte[] arr = { _deviceType, (byte)_deviceIndex, (byte)(_deviceIndex >> 8), _reserved2, _currentDevice, _portType, _portIndex,
+                _moduleType, _ledModuleIndex, _frameType, (byte)_sequence, (byte)(_sequence >> 8), _action };
+            return arr.Concat(_tlvs.SelectMany(tlv => tlv.ToBytes())).ToArray();
         }
 
 
         public override String ToString()
         {
-            return String.Format("CmdPackage DeviceType={0} DeviceIndex={1} Reserved2={2} CurrentDevice={3} PortType={4} PortIndex={5} ModuleType={6} LedModuleIndex={7} FrameType={8} Sequence={9} Action={10} Tlvs=[{11}]",
-                _deviceType, _deviceIndex, _reserved2, _currentDevice, _portType, _portIndex, _moduleType, _ledModuleIndex, _frameType, _sequence, _action, String.Join(", ", (object[])_tlvs));
+            return $"CmdPackage DeviceType={_deviceType} DeviceIndex={_deviceIndex} Reserved2={_reserved2} CurrentDevice={_currentDevice} PortType={_portType} PortIndex={_portIndex} "
+                + $"ModuleType={_moduleType} LedModuleIndex={_ledModuleIndex} FrameType={_frameType} Sequence={_sequence} Action={_action} Tlvs=[{String.Join(", ", (object[])_tlvs)}]";
         }
     }
 }

@@ -12,10 +12,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
         private byte _reserved;
         private byte _group;
 
-        public UInt16 Length
-        {
-            get { return _length; }
-        }
+        public UInt16 Length { get { return _length; } }
 
         public DtpHead(UInt16 length = 0, byte tunnel = 1,
         byte priority = 0x00, UInt16 protocol = 0x0000, byte version = 0x00, byte reserved = 0x00, byte group = 0x00)
@@ -57,8 +54,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
         }
         public override string ToString()
         {
-            return String.Format("DtpHead Version={0} Protocol={1} Tunnel={2} Reserved={3} Group={4} Length={5} Priority={6}",
-                _version, _protocol, _tunnel, _reserved, _group, _length, _priority);
+            return null;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 {
@@ -12,18 +13,8 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
         private byte[] _data; // 描述数据区域的长度取值范围：46-1500
         #endregion
 
-        public string Dst
-        {
-            get { return Address(_dst); }
-        }
-        public string Src
-        {
-            get { return Address(_src); }
-        }
-        public byte[] Data
-        {
-            get { return _data; }
-        }
+        public string Src { get { return Convert.ToHexString(_src); } }
+        public byte[] Data { get { return _data; } }
 
         public EthernetHead()
         {
@@ -48,23 +39,14 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 
         public byte[] ToBytes()
         {
-            byte[] pendingSendData = new byte[14 + Math.Max(_data.Length, 46)];
-            _dst.CopyTo(pendingSendData, 0);
-            _src.CopyTo(pendingSendData, 6);
-            pendingSendData[12] = (byte)(_type >> 8);
-            pendingSendData[13] = (byte)(_type & 0xff);
-            _data.CopyTo(pendingSendData, 14);
+            byte[] pendingSendData = _dst.Concat(_src).Concat(new byte[] { (byte)(_type >> 8), (byte)_type }).Concat(_data).ToArray();
+            Array.Resize(ref pendingSendData, Math.Max(pendingSendData.Length, 14 + 46));
             return pendingSendData;
         }
 
         public override string ToString()
         {
-            return String.Format("EthernetHead Dst={0} Src={1} Type=0x{2:X4} DataLength={3}", Dst, Src, _type, _data.Length);
-        }
-
-        private static string Address(byte[] mac)
-        {
-            return BitConverter.ToString(mac).Replace('-', ':');
+            return null;
         }
     }
 }

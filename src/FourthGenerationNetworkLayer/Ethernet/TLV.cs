@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 {
@@ -30,17 +31,12 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
 
         public override string ToString()
         {
-            int count = Math.Min(_value.Length, EtherProtocolConstants.MaxValueDisplayLength);
-            return String.Format("TLV Tag=0x{0:X8} Length={1} Value={2}", _tag, _length, Convert.ToHexString(_value, 0, count));
+            return $"TLV Tag=0x{_tag:X8} Length={_length} Value={Convert.ToHexString(_value)}";
         }
 
         public byte[] ToBytes()
         {
-            byte[] arr = new byte[6 + _length];
-            BitConverter.GetBytes(_tag).CopyTo(arr, 0);
-            BitConverter.GetBytes(_length).CopyTo(arr, 4);
-            _value.CopyTo(arr, 6);
-            return arr;
+            return BitConverter.GetBytes(_tag).Concat(BitConverter.GetBytes(_length)).Concat(_value).ToArray();
         }
 
         public int FromBytes(byte[] arr)
