@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Timers;
 using Nova.SILayer.FourthGenerationNetworkLayer.Protocol;
 
 namespace Nova.SILayer.FourthGenerationNetworkLayer
