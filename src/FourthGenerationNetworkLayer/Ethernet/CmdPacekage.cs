@@ -106,7 +106,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Protocol
         public override String ToString()
         {
             return $"CmdPackage DeviceType={_deviceType} DeviceIndex={_deviceIndex} Reserved2={_reserved2} CurrentDevice={_currentDevice} PortType={_portType} PortIndex={_portIndex} "
-                + $"ModuleType={_moduleType} LedModuleIndex={_ledModuleIndex} FrameType={_frameType} Sequence={_sequence} Action={_action} Tlvs=[{String.Join(", ", (object[])_tlvs)}]";
+                + $"ModuleType={_moduleType} LedModuleIndex={_ledModuleIndex} FrameType={_frameType} Sequence={_sequence} Action={_action} Tlvs=[{String.Join(", ", _tlvs)}]";
         }
     }
 }
