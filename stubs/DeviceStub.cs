@@ -26,7 +26,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer.Stubs
             _mac = _device.MacAddress.ToString();
             _device.OnPacketArrival += OnPacketArrival;
             _device.Open(DeviceModes.Promiscuous | DeviceModes.MaxResponsiveness);
-            _device.Filter = "ether proto 0x9f81 and (ether dst " + _mac + " or ether broadcast)";
+            _device.Filter = $"ether proto {EtherProtocolConstants.EthernetPacketType} and (ether dst {_mac} or ether broadcast)";
             _device.StartCapture();
         }
 

@@ -15,7 +15,7 @@ namespace Nova.SILayer.FourthGenerationNetworkLayer
         {
             _device = CaptureDeviceList.Instance[deviceName];
             _device.Open(DeviceModes.Promiscuous | DeviceModes.MaxResponsiveness, EtherProtocolConstants.DefaultTxTimeout);
-            _device.Filter = "ether proto 0x9f81 and ether dst " + EtherProtocolConstants.DefaultAddress;
+            _device.Filter = $"ether proto {EtherProtocolConstants.EthernetPacketType} and ether dst {EtherProtocolConstants.DefaultAddress}";
         }
 
         public CmdPackage Send(CmdPackage cmd, string dstMac, byte group, byte tunnel, int timeout)
